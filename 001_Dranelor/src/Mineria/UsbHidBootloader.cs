@@ -64,9 +64,7 @@ namespace Mineria
             // Parse firmware file
             Status.Step = Step.Program;
             int max = 0, min = int.MaxValue;
-            // Every byte the file does not set stays 0xFF. max is the highest record start
-            // address, not its end, so bytes from the last record past the final 56-byte boundary
-            // below max are not sent.
+            // Every byte the file does not set stays 0xFF. max is the end of the highest record.
             byte[] data = parseFirmwareFile(filename, ref max, ref min);
             // Sending starts at byte 0x2800. Any data the file places below that is never sent.
             int sentBytes = 0x2800;
@@ -146,9 +144,7 @@ namespace Mineria
                     byte[] bytes = new byte[(int)count];
                     for (int i = 0; i < count; i++)
                         bytes[i] = Convert.ToByte(line.Substring(i * 2 + 9, 2), 16);
-                    // The checksum is taken from the last two characters. For a line with more
-                    // characters than the count needs, this is not the byte right after the data.
-                    byte checksum = Convert.ToByte(line.Substring(line.Length - 2, 2), 16);
+                    byte checksum = Convert.ToByte(line.Substring(9 + count * 2, 2), 16);
 
                     // All record bytes, the checksum included, must add up to 0 mod 256. For
                     // example, 0x10 + 0x00 + 0x00 + 0x00 + 0xF0 = 0x100.
@@ -174,8 +170,8 @@ namespace Mineria
                         if (address + count > data.Length)
                             throw new InvalidDataException("Address out of range in line " + (curAddress + 1));
 
-                        if (address > maxAddress)
-                            maxAddress = address;
+                        if (address + count > maxAddress)
+                            maxAddress = address + count;
                         if (address < minAddress)
                             minAddress = address;
                         for (int i = 0; i < count; i++)
@@ -191,7 +187,42 @@ namespace Mineria
 
         public bool VerifyFirmware(string filename)
         {
-            return false;
+            int max = 0, min = int.MaxValue;
+            byte[] data = parseFirmwareFile(filename, ref max, ref min);
+            Status.Step = Step.Verify;
+            // Reads back the packets DownloadFirmware sends, all-0xFF ones included.
+            int readBytes = 0x2800;
+            int packetSize = 56;
+
+            byte[] msg = new byte[BufferLength];
+            int real_addr = 0;
+            while (readBytes < max)
+            {
+                Status.Percentage = (double)readBytes / (double)max;
+                real_addr = readBytes >> 1;
+                msg[0] = 0x00;
+                msg[1] = 0x07; // command (read)
+                msg[2] = (byte)(real_addr & 0xFF);
+                msg[3] = (byte)((real_addr >> 8) & 0xFF);
+                msg[4] = (byte)((real_addr >> 16) & 0xFF);
+                msg[6] = (byte)packetSize;
+                WriteBytes(msg, (uint)msg.GetLength(0));
+
+                // The answer holds the data in bytes 9 to 64.
+                byte[] answer = ReadBytes();
+                if (answer.GetLength(0) < 9 + packetSize)
+                    return false;
+                for (int i = 0; i < packetSize; i++)
+                {
+                    byte expected = (i + readBytes < data.Length) ? data[i + readBytes] : (byte)0xFF;
+                    if (answer[9 + i] != expected)
+                        return false;
+                }
+
+                readBytes += packetSize;
+            }
+
+            return true;
         }
 
         public byte[] ReadStatus()
@@ -250,10 +281,20 @@ namespace Mineria
         public void StartAsyncFirmwareUpdate(string filename)
         {
             StringCallDelegate del = CompleteFirmwareUpdate;
-            // This runs the update on a thread-pool thread with no callback, so exceptions from
-            // parsing or writing are not reported back. Callers should poll Status to follow
-            // progress.
-            del.BeginInvoke(filename, null, null);
+            // This runs the update on a thread-pool thread. Callers should poll Status to follow
+            // progress; an exception from parsing or writing sets FaultOccured and Message.
+            del.BeginInvoke(filename, delegate(IAsyncResult result)
+            {
+                try
+                {
+                    del.EndInvoke(result);
+                }
+                catch (Exception ex)
+                {
+                    Status.Message = ex.Message;
+                    Status.FaultOccured = true;
+                }
+            }, null);
         }
 
         public void CompleteFirmwareUpdate(string filename)
