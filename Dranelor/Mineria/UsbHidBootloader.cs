@@ -119,24 +119,24 @@ namespace Mineria
             // The image buffer is 1 MiB. Records that would write past it are rejected below.
             byte[] data = new byte[1048576];
 
-            ushort eia = 0;
+            ushort extendedAddress = 0;
             for (int i = 0; i < data.GetLength(0); i++)
                 data[i] = 0xff;
-            int curAddress = 0;
-            while (curAddress < mylines.GetLength(0))
+            int lineIndex = 0;
+            while (lineIndex < mylines.GetLength(0))
             {
-                Status.Percentage = (double)curAddress / (double)mylines.GetLength(0);
-                string line = mylines[curAddress];
+                Status.Percentage = (double)lineIndex / (double)mylines.GetLength(0);
+                string line = mylines[lineIndex];
 
                 if (line.Length > 0 && line[0] == ':')
                 {
                     // Eleven characters is the shortest record: colon, count, address, type and
                     // checksum, with no data.
                     if (line.Length < 11)
-                        throw new InvalidDataException("Invalid record in line " + (curAddress + 1));
+                        throw new InvalidDataException("Invalid record in line " + (lineIndex + 1));
                     byte count = Convert.ToByte(line.Substring(1, 2), 16);
                     if (line.Length < 11 + count * 2)
-                        throw new InvalidDataException("Invalid record length in line " + (curAddress + 1));
+                        throw new InvalidDataException("Invalid record length in line " + (lineIndex + 1));
                     int address = Convert.ToByte(line.Substring(3, 2), 16);
                     address <<= 8;
                     address |= Convert.ToByte(line.Substring(5, 2), 16);
@@ -152,23 +152,23 @@ namespace Mineria
                     for (int i = 0; i < count; i++)
                         sum += bytes[i];
                     if ((sum & 0xFF) != 0)
-                        throw new InvalidDataException("Checksum error in line " + (curAddress + 1));
+                        throw new InvalidDataException("Checksum error in line " + (lineIndex + 1));
 
                     if (rectype == 4)
                     {
                         if (count < 2)
-                            throw new InvalidDataException("Invalid extended address record in line " + (curAddress + 1));
+                            throw new InvalidDataException("Invalid extended address record in line " + (lineIndex + 1));
                         // Only the low byte of the upper address is kept. Together with the mask
                         // below, this limits addresses to 24 bits.
-                        eia = bytes[1];
+                        extendedAddress = bytes[1];
                     }
                     else
                     {
                         // The extended address from the last type-4 record fills bits 16 to 23.
-                        address |= (int)((eia << 16) & 0x00FF0000);
+                        address |= (int)((extendedAddress << 16) & 0x00FF0000);
 
                         if (address + count > data.Length)
-                            throw new InvalidDataException("Address out of range in line " + (curAddress + 1));
+                            throw new InvalidDataException("Address out of range in line " + (lineIndex + 1));
 
                         if (address + count > maxAddress)
                             maxAddress = address + count;
@@ -179,7 +179,7 @@ namespace Mineria
                     }
                 }
 
-                curAddress++;
+                lineIndex++;
             }
 
             return data;
