@@ -38,8 +38,7 @@ namespace Dranelor
         private string write(string command)
         {
             WriteString(command + "\r\n");
-            string value = ReadString();
-            return value;
+            return ReadString();
         }
 
         #endregion

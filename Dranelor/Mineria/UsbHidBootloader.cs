@@ -18,12 +18,10 @@ namespace Mineria
 
         public UsbHidBootloader(string deviceId) : base(deviceId)
         {
-            StatusStruct status = new StatusStruct();
-            status.FaultOccured = false;
-            status.Message = "";
-            status.Percentage = 0d;
-            status.Step = Step.Idle;
-            Status = status;
+            Status.FaultOccured = false;
+            Status.Message = "";
+            Status.Percentage = 0d;
+            Status.Step = Step.Idle;
         }
 
         // METHODS
@@ -91,7 +89,7 @@ namespace Mineria
                 msg[8] = 0x00;
 
                 bool sendPacket = false;
-                for (int i = 0; i < (int)packetSize; i++)
+                for (int i = 0; i < packetSize; i++)
                 {
                     // This fills payload bytes 9 to 64, which is exactly 56 bytes in a 65-byte
                     // report. Past the end of the data it pads with 0xFF.
@@ -105,7 +103,7 @@ namespace Mineria
                 if (sendPacket)
                     WriteBytes(msg, (uint)msg.GetLength(0));
 
-                sentBytes += (int)packetSize;
+                sentBytes += packetSize;
             }
 
             return true;
@@ -141,7 +139,7 @@ namespace Mineria
                     address <<= 8;
                     address |= Convert.ToByte(line.Substring(5, 2), 16);
                     byte rectype = Convert.ToByte(line.Substring(7, 2), 16);
-                    byte[] bytes = new byte[(int)count];
+                    byte[] bytes = new byte[count];
                     for (int i = 0; i < count; i++)
                         bytes[i] = Convert.ToByte(line.Substring(i * 2 + 9, 2), 16);
                     byte checksum = Convert.ToByte(line.Substring(9 + count * 2, 2), 16);
@@ -165,7 +163,7 @@ namespace Mineria
                     else
                     {
                         // The extended address from the last type-4 record fills bits 16 to 23.
-                        address |= (int)((extendedAddress << 16) & 0x00FF0000);
+                        address |= (extendedAddress << 16) & 0x00FF0000;
 
                         if (address + count > data.Length)
                             throw new InvalidDataException("Address out of range in line " + (lineIndex + 1));
